@@ -160,6 +160,7 @@ public class MasterCenter_StoreKit : MonoBehaviour {
 			Init =true;
 			
 			this.RefreshDatabase();
+			SmartIAP.Instance().PurchaseSucceeded += (string sku) => { SKU_NoAds.Validate(sku); SKU_Kids.Validate(sku); };
 		}
 	}
 	

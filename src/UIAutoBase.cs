@@ -48,9 +48,8 @@ public class UIAutoBase : UIBase
 				break;
 			case PivotMode.Botton_Right:
 				GRECT.x = relative.GRECT.xMax + Position.x * scale.x - GS.normal.background.width * scale.width;
-				// Unlike Botton and Botton_Left, this case measures y from the relative's yMax,
-				// not its y.
-				GRECT.y = relative.GRECT.yMax + Position.y * scale.y - GS.normal.background.height * scale.height;
+				// Like Botton and Botton_Left, this case measures y from the relative's y.
+				GRECT.y = relative.GRECT.y + Position.y * scale.y - GS.normal.background.height * scale.height;
 				break;
 			case PivotMode.Left:
 				GRECT.x = relative.GRECT.x + Position.x * scale.x;

@@ -22,11 +22,13 @@ public class UISkinRatio : UIAutoBase
 	
 	public void DrawRatios()
 	{
+		// The toggles draw with the group's skin, as UISkinToggle.Draw does.
+		GUI.skin = guiskin;
 		for(int i = 0; i < ratios.Length; ++i) {
-			// GUI.skin is not set here, so these toggles draw with the current global skin.
 			if(GUI.Toggle (ratios[i].GRECT, (selected == i), GUIContent.none)) {
 				selected = i;
 			}
 		}
+		GUI.skin = null;
 	}
 }
