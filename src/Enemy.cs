@@ -23,7 +23,7 @@ public class Enemy : GameElement {
 	public GameObject[] F_Wheels = new GameObject[2];	
 	public float life;
 
-	void Start () {
+	void Awake () {
 		Deactivate();
 	}
 	

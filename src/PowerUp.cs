@@ -11,7 +11,7 @@ public class PowerUp : GameElement {
 	public float speedAcceleration;
 	private Vector3 linearVector;
 	
-	void Start () {
+	void Awake () {
 		Deactivate();
 	}
 	
