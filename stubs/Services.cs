@@ -154,7 +154,7 @@ namespace GooglePlayGames
 		{
 			authenticated = failures-- <= 0;
 			Debug.Log(authenticated ? "PlayGames: signed in as LocalPlayer" : "PlayGames: sign-in failed");
-			callback(true);
+			callback(authenticated);
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)
