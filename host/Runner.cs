@@ -35,7 +35,7 @@ public static class Runner
 			default: throw new ArgumentException("unknown command " + a[0]);
 			}
 		} catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException) {
-			Console.WriteLine("error: " + e.Message);
+			Console.WriteLine("error: " + (e is IndexOutOfRangeException ? "missing argument" : e.Message) + " in: " + line);
 		}
 	}
 

@@ -229,13 +229,14 @@ public class JobTests : GameTest
 		Assert.True(Drawn("Rate_Background"));
 		Do("click Rate_Later");
 		Assert.Equal(0, PlayerPrefs.GetInt("app_opencount"));
-		Do("click Score_toMenu", "click MainMenu_More", "click Settings_Rate", "click Rate_Like");
-		Assert.Contains("OpenURL: market://details?id=com.airplane.flight.race.simulator", Log);
-		Do("click Settings_Rate", "click Rate_DontLike");
-		Assert.Contains("OpenURL: mailto:support@renrara.example?subject=Report", Log);
+		Do("click Score_toMenu", "click MainMenu_More", "click Settings_Rate", "click Rate_Never");
 		for (int i = 0; i < 6; i++) Restart();
 		Assert.False(Drawn("Rate_Background"));
 		Assert.Equal(0, PlayerPrefs.GetInt("app_opencount"));
+		Do("click MainMenu_More", "click Settings_Rate", "click Rate_Like");
+		Assert.Contains("OpenURL: market://details?id=com.airplane.flight.race.simulator", Log);
+		Do("click Settings_Rate", "click Rate_DontLike");
+		Assert.Contains("OpenURL: mailto:support@renrara.example?subject=Report", Log);
 	}
 
 	[Fact]
