@@ -88,10 +88,7 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message;
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	/// <summary>
 	/// Ad SDK stand-in: a load fills unless a test set failures; Show prints and closes at once.
@@ -114,7 +111,7 @@ namespace GoogleMobileAds.Api
 		{
 			loaded = failures-- <= 0;
 			if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
 		}
 
 		public void Show()
