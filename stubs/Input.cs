@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Return, A, D, UpArrow, DownArrow, RightArrow, LeftArrow }
+	public enum KeyCode { Return, A, D, UpArrow, DownArrow, RightArrow, LeftArrow }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{

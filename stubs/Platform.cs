@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
 
 	public static class Application
 	{
@@ -32,8 +32,8 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static string[] names = { "Low", "Medium", "High" };
-		public static int level;
-		public static void SetQualityLevel(int index) { level = index; }
+		// Nothing is drawn, so a quality level changes nothing.
+		public static void SetQualityLevel(int index) { }
 	}
 
 	public static class Debug

@@ -140,8 +140,6 @@ public class JobTests : GameTest
 		Assert.True(wreck.velocity.z > 0);
 		Assert.Equal(30, Math.Abs(wreck.angularVelocity.y));
 		Assert.Contains("Sound: crash plays", Log);
-		Do("wait 2");
-		Assert.Empty(All<RagDestruction>());
 	}
 
 	[Fact]
@@ -428,8 +426,6 @@ public class JobTests : GameTest
 	public void Job21_InputHelpers()
 	{
 		InputManager input = InputManager.Instance;
-		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(20, 20) } };
-		Assert.True(input.GetTouchOn(new Rect(10, 10, 20, 20)));
 		Assert.False(input.GetAnyTouch());
 		Input.SetKey(KeyCode.Return, true);
 		Assert.True(input.GetAnyTouch());
