@@ -159,7 +159,7 @@ public class MyPlayer : MonoBehaviour {
 	}
 
 	public void PlayCarSound(){
-		if(Preferences.Instance.fxEnabled && engineSource){engineSource.Play();}
+		if(Preferences.Instance.fxEnabled && engineSource && !engineSource.isPlaying){engineSource.Play();}
 	}
 
 	public void StopCarSound(){

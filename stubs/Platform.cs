@@ -92,7 +92,8 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			if (!isPlaying && clip) Debug.Log("Sound: " + clip.name + " plays");
+			// Like Unity, Play restarts a sound that is already playing.
+			if (clip) Debug.Log("Sound: " + clip.name + " plays");
 			startedAt = Engine.clock;
 		}
 
