@@ -72,9 +72,10 @@ public class Enemy : GameElement {
 
 	public void ApplyDamage(float damage){
 		life-= damage;
-		if(life<=0.0f)
+		if(isActive && life<=0.0f)
 		{
 			AddCoin(controller.transform.position);
+			Deactivate();
 		}
 	}
 
