@@ -37,13 +37,13 @@ public class UIAutoArrayBox : UIAutoBase
 	}
 
 	/// <summary>
-	/// Wraps past the end. Example: with 3 styles, current 2 plus 4 gives 0. An empty array never
-	/// ends the loop.
+	/// Wraps past the end. Example: with 3 styles, current 2 plus 4 gives 0. An empty array does not
+	/// wrap.
 	/// </summary>
 	public void Add(int adds)
 	{
 		current += adds;
-		while (current >= GSN.Length) {
+		while (GSN.Length > 0 && current >= GSN.Length) {
 			current -= GSN.Length;
 		}
 	}
@@ -51,7 +51,7 @@ public class UIAutoArrayBox : UIAutoBase
 	public void Sub(int subs)
 	{
 		current -= subs;
-		while (current < 0) {
+		while (GSN.Length > 0 && current < 0) {
 			current += GSN.Length;
 		}
 	}

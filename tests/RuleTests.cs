@@ -167,6 +167,10 @@ public class RuleTests : GameTest
 		Assert.Equal(2, box.Current);
 		box.Set(1);
 		Assert.Equal(1, box.Current);
+		UIAutoArrayBox empty = new UIAutoArrayBox { GSN = new GUIStyle[0] };
+		empty.Add(1);
+		empty.Sub(2);
+		Assert.Equal(-1, empty.Current);
 	}
 
 	[Fact]
