@@ -208,9 +208,11 @@ public class LevelManager : MonoBehaviour {
 					}else if(!overClock && Instance.checktime  <= 3.0f){
 						overClock = true;
 						randomarray = Random.Range(0,callArray.Length);
-						i=Random.Range(0,callArray[randomarray].addcall_position.Length);
-						Calcule_Position(ref callArray[randomarray].addcall_position[i]);
-						CreateElement(add_timer,ref ctimers,position,ref index_timer);
+						if(callArray[randomarray].addcall_position.Length > 0 ){
+							i=Random.Range(0,callArray[randomarray].addcall_position.Length);
+							Calcule_Position(ref callArray[randomarray].addcall_position[i]);
+							CreateElement(add_timer,ref ctimers,position,ref index_timer);
+						}
 					}else if(Instance.checktime > 3.0f){
 						overClock = false;
 					}
