@@ -36,6 +36,8 @@ public class JobTests : GameTest
 		Assert.Equal("29", Text("Game_TXGas"));
 		Assert.Equal(-20, All<RoadElement>().Where(r => r.isActive).Min(r => r.transform.position.z));
 		Assert.Contains("Taldetra....RequestInterstitial", Log);
+		Do("wait 1");
+		Assert.Equal(1, Count("Sound: engine plays"));
 	}
 
 	[Fact]
@@ -443,8 +445,10 @@ public class JobTests : GameTest
 		enemy.ApplyDamage(20);
 		Assert.Equal(0, Level.coin_count);
 		enemy.ApplyDamage(10);
+		enemy.ApplyDamage(10);
 		Assert.Equal(25, Level.coin_count);
 		Assert.Equal(new[] { "+25p" }, Popups);
+		Assert.False(enemy.isActive);
 	}
 
 	[Fact]
