@@ -104,11 +104,8 @@ namespace UnityEngine
 			set { localRotation = parent ? Quaternion.Inverse(parent.rotation) * value : value; }
 		}
 
-		public void Rotate(float x, float y, float z, Space relativeTo)
-		{
-			Quaternion turn = Quaternion.Euler(x, y, z);
-			rotation = relativeTo == Space.World ? turn * rotation : rotation * turn;
-		}
+		// The game turns only in world space.
+		public void Rotate(float x, float y, float z, Space relativeTo) { rotation = Quaternion.Euler(x, y, z) * rotation; }
 	}
 
 	public class MonoBehaviour : Component
@@ -123,7 +120,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	public class HideInInspector : Attribute { }
 

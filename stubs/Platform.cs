@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, Android }
 
 	public static class Application
 	{
@@ -102,7 +102,7 @@ namespace UnityEngine
 
 	public class Camera : Component
 	{
-		public float fieldOfView = 60;
+		const float fieldOfView = 60;
 
 		public static Camera main { get { return Engine.objects.Where(o => o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(); } }
 

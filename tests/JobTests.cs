@@ -433,7 +433,7 @@ public class JobTests : GameTest
 		Assert.True(input.GetAnyTouch());
 		Input.acceleration = new Vector3(0.3f, 0, 0);
 		Assert.Equal(0.3f, input.GetAccelerometer());
-		Application.platform = RuntimePlatform.IPhonePlayer;
+		Application.platform = RuntimePlatform.OSXEditor;
 		Assert.Equal(0, input.GetAccelerometer());
 	}
 
