@@ -304,14 +304,14 @@ public class InputManager : MonoBehaviour {
 	/// <summary>
 	/// Reports the left arrow or the A key.
 	/// </summary>
-	public bool GetRightPressed(){
+	public bool GetLeftPressed(){
 		return (buttonLeftPressed || ALTbuttonLeftPressed);
 	}
 	
 	/// <summary>
 	/// Reports the right arrow or the D key.
 	/// </summary>
-	public bool GetLeftPressed(){
+	public bool GetRightPressed(){
 		return (buttonRightPressed || ALTbuttonRightPressed);
 	}
 	

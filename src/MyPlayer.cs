@@ -47,9 +47,9 @@ public class MyPlayer : MonoBehaviour {
 	void Update () {
 		if (LevelManager.Instance.levelstate == LevelManager.LevelStates.GAME) {
 
-			if(InputManager.Instance.GetLeftPressed()){
+			if(InputManager.Instance.GetRightPressed()){
 				linearVector.x += torqueAcceleration * Time.deltaTime;
-			}else if(InputManager.Instance.GetRightPressed()){
+			}else if(InputManager.Instance.GetLeftPressed()){
 				linearVector.x -= torqueAcceleration * Time.deltaTime;
 			}else if(InputManager.Instance.GetUpPressed()){
 				linearVector.y += torqueAcceleration * Time.deltaTime;
