@@ -78,9 +78,7 @@ public class MasterCenter_IOS : MonoBehaviour {
 			interstitial.Destroy ();
 		}
 
-		string adunit = ID;
-	
-		interstitial = new InterstitialAd(adunit);
+		interstitial = new InterstitialAd(ID);
 
 		interstitial.OnAdFailedToLoad += new System.EventHandler<AdFailedToLoadEventArgs>(this.FailedToLoadAdmobInterstitial);
 		interstitial.OnAdClosed += new System.EventHandler<System.EventArgs> (this.ClosedAdmobInterstitial);
