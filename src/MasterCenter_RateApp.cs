@@ -64,7 +64,7 @@ public class MasterCenter_RateApp : MonoBehaviour {
 		if(Rate_DontLike.Draw()){
 			showWindow = false;
 			PlayerPrefs.SetInt(key_rated,1);
-			Application.OpenURL("mailto:support@renrara.example?subject=Report%20on%20Airplane%20Race.&body=PLEASE%20TYPE%20IN%20THE%20DESCRIPTION%20OF%20THE%20PROBLEM%20OR%20YOUR%20SUGGESTION%20TO%20IMPROVE%20THE%20GAME%20BELOW%20THIS%20LINE.%20THANKS!");
+			Application.OpenURL("mailto:" + destinatary + "?subject=" + subject + "&body=" + body);
 			Debug.Log("RATEAPP:NO");
 		}
 		
