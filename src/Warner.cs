@@ -13,7 +13,7 @@ public class Warner : MonoBehaviour
 	{
 		// Scales the font size by screen height against the reference height, the same way
 		// UIAutoText does.
-		warner.fontSize = (int)(fontSize * ((float)Screen.height / (float)UIBase.bheight));
+		warner.fontSize = (int)(fontSize * ((float)Screen.height / UIBase.bheight));
 	}
 
 	void Update()
