@@ -5,13 +5,13 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// One test a job of shared/JOBS.md, numbered as there.
+// One test for each thing the game offers a player or a caller, through the scene as the start builds it.
 public class JobTests : GameTest
 {
 	const string NoAds = "com.teltevia.race2.removeads", Kids = "com.teltevia.race2.kidsmode";
 
 	[Fact]
-	public void Job01_TheGameStarts()
+	public void TheGameStarts()
 	{
 		Assert.Contains("PlayGames: signed in as LocalPlayer", Log);
 		Assert.Contains("AppLovin: SDK initialized", Log);
@@ -22,7 +22,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_StartAGame()
+	public void StartAGame()
 	{
 		Do("click MainMenu_Start");
 		Assert.Equal(0, Plane.position.x);
@@ -41,7 +41,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_SteerWithKeys()
+	public void SteerWithKeys()
 	{
 		Do("click MainMenu_Start", "key D", "wait 0.1");
 		Level.checktime = 99;
@@ -62,7 +62,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_SteerWithADragOrASwipe()
+	public void SteerWithADragOrASwipe()
 	{
 		Do("click MainMenu_Start", "swipe 100 400 200 400");
 		float swiped = Plane.position.x;
@@ -73,7 +73,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_Waves()
+	public void Waves()
 	{
 		Do("click MainMenu_Start", "wait 0.9");
 		Assert.DoesNotContain(All<GameElement>(), e => e.isActive);
@@ -103,7 +103,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_PickUps()
+	public void PickUps()
 	{
 		Do("click MainMenu_Start");
 		Level.CallAddOn(Ahead);
@@ -128,7 +128,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_EnemyHit()
+	public void EnemyHit()
 	{
 		Do("click MainMenu_Start");
 		Enemy enemy = All<Enemy>()[0];
@@ -145,7 +145,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_CountdownAndGameOver()
+	public void CountdownAndGameOver()
 	{
 		Do("click MainMenu_Start", "wait 2");
 		Level.coin_count = 150;
@@ -162,7 +162,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_PauseAndResume()
+	public void PauseAndResume()
 	{
 		Do("click MainMenu_Start", "click Game_PauseButton");
 		float time = Level.checktime;
@@ -184,7 +184,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_ScoreScreen()
+	public void ScoreScreen()
 	{
 		PlayTo(100);
 		Do("click GameOver_toScore", "click Score_toMenu");
@@ -200,7 +200,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_Settings()
+	public void Settings()
 	{
 		Do("click MainMenu_More", "click Settings_Music");
 		Assert.False(SoundManager.Instance.menuMusic.isPlaying);
@@ -220,7 +220,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_RatePrompt()
+	public void RatePrompt()
 	{
 		for (int i = 0; i < 4; i++) Restart();
 		Assert.False(Drawn("Rate_Background"));
@@ -240,7 +240,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_Purchases()
+	public void Purchases()
 	{
 		Do("click MainMenu_Settings", "click MainMenu_KidsOff");
 		Assert.Equal(2, Count("refused, not paid"));
@@ -257,7 +257,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_KidsGame()
+	public void KidsGame()
 	{
 		Assert.False(Drawn("MainMenu_Kids"));
 		SmartIAP.MarkPaid(Kids);
@@ -272,7 +272,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_Leaderboard()
+	public void Leaderboard()
 	{
 		PlayTo(120);
 		Do("click GameOver_toScore", "click Score_toMenu", "click MainMenu_GameCenter");
@@ -286,7 +286,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_Ads()
+	public void Ads()
 	{
 		MasterCenter_IOS ads = MasterCenter_IOS.Instance;
 		ads.ShowApplovin();
@@ -312,7 +312,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_Road()
+	public void Road()
 	{
 		Do("click MainMenu_Start", "wait 5");
 		RoadElement[] road = All<RoadElement>();
@@ -330,7 +330,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_CameraAndPopups()
+	public void CameraAndPopups()
 	{
 		Do("click MainMenu_Start");
 		Level.CallAddOn(Ahead);
@@ -362,7 +362,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_WidgetLibrary()
+	public void WidgetLibrary()
 	{
 		GUISkin skin = new GUISkin { box = Style("skin box"), button = Style("skin button"), toggle = Style("skin toggle") };
 		UIAutoButton button = Widget(new UIAutoButton(), 0, "button");
@@ -409,7 +409,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_CurrencyAndCostUnlocks()
+	public void CurrencyAndCostUnlocks()
 	{
 		InternalCurrency gems = new InternalCurrency("gems");
 		gems.Add(30);
@@ -425,7 +425,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_InputHelpers()
+	public void InputHelpers()
 	{
 		InputManager input = InputManager.Instance;
 		Assert.False(input.GetAnyTouch());
@@ -438,7 +438,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_DamagingAnEnemy()
+	public void DamagingAnEnemy()
 	{
 		Enemy enemy = All<Enemy>()[0];
 		enemy.Activate(new Vector3(0, 0, 200));
@@ -452,7 +452,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_OneShotSounds()
+	public void OneShotSounds()
 	{
 		Do("click MainMenu_Start");
 		All<Enemy>()[0].Activate(Ahead);

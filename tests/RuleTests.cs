@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that the features in JobTests rest on.
 public class RuleTests : GameTest
 {
 	[Fact]
